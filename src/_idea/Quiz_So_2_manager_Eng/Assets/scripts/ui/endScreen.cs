@@ -1,0 +1,29 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class endScreen : MonoBehaviour
+{
+    [SerializeField] private TextMeshProUGUI finalScoreText;
+    private ScoreKeeper scoreKeeper;
+    [SerializeField]  private Button replayButton;
+    [SerializeField]  private Button returnToMenuButton;
+
+    void Awake()
+    {
+        scoreKeeper = FindObjectOfType<ScoreKeeper>();
+    }
+    
+    public void ShowFinalScore()
+    {
+        if (scoreKeeper.CalculateScore() == 1)
+        {
+            finalScoreText.text =  "יפה מאוד!! לפי החישובים שלי אתה יודע לבנות %00" + scoreKeeper.CalculateScore().ToString() + " מחשב!!";
+        }
+        else
+        {
+            finalScoreText.text =  "יפה מאוד!! לפי החישובים שלי אתה יודע לבנות %" + scoreKeeper.CalculateScore().ToString() + " מחשב!!";
+        }
+
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class settingsScript : MonoBehaviour
+{
+    private void Start()
+    {
+    }
+
+    void Update()
+    {
+        
+    }
+    
+}
