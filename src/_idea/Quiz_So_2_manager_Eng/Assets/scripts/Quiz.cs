@@ -38,8 +38,10 @@ public class Quiz : MonoBehaviour
         prograssBar = FindObjectOfType<Slider>();
         timer = FindAnyObjectByType<Timer>();
         
-        prograssBar.value = 1;
+        prograssBar.value = 0;
         noAutoAnswer = true;
+        Timer.loadNextQuestion = false;
+        Timer.isAnsweringQuestion = true;
         if (remainingQuestions.Count > 0)
         {
             getNextQuestion();
