@@ -32,20 +32,20 @@ public class ScoreKeeper : MonoBehaviour
         seenQuestions = 0;
     }
 
-    public float  CalculateScore()
+    public string  CalculateScore()
     {
         int perstContner = Mathf.RoundToInt(
             ((float)correctQuestions / (float)seenQuestions * 100)
         );
-        int degree = calculateDeg(perstContner);
-        double ansFix = 0;
+        int degree = System.Math.Max(1, calculateDeg(perstContner));
+        string ansFix = "";
         for (int i = 0; i < degree; i++)
         {
-            ansFix = ansFix + ((perstContner % 10) * (System.Math.Pow(10, degree-1-i)));
+            ansFix = ansFix + (perstContner % 10);
             perstContner = perstContner / 10;
         }
 
-        return (float)ansFix;
+        return ansFix;
     }
 
     private int calculateDeg(int num)

@@ -16,14 +16,7 @@ public class endScreen : MonoBehaviour
     
     public void ShowFinalScore()
     {
-        if (scoreKeeper.CalculateScore() == 1)
-        {
-            finalScoreText.text =  "יפה מאוד!! לפי החישובים שלי אתה יודע לבנות %00" + scoreKeeper.CalculateScore().ToString() + " מחשב!!";
-        }
-        else
-        {
-            finalScoreText.text =  "יפה מאוד!! לפי החישובים שלי אתה יודע לבנות %" + scoreKeeper.CalculateScore().ToString() + " מחשב!!";
-        }
+        finalScoreText.text =  "יפה מאוד!! לפי החישובים שלי אתה יודע לבנות %" + scoreKeeper.CalculateScore().ToString() + " מחשב!!";
 
     }
 }
