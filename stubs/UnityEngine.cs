@@ -88,7 +88,7 @@ namespace UnityEngine
             {
                 PlayerLoop.Wake();
             }
-            foreach (MonoBehaviour behaviour in wasActive.Where(behaviour => !behaviour.gameObject.activeInHierarchy))
+            foreach (MonoBehaviour behaviour in wasActive.Where(behaviour => behaviour.awoken && !behaviour.gameObject.activeInHierarchy))
             {
                 behaviour.Call("OnDisable");
             }
