@@ -109,6 +109,12 @@ public static class Scene
         Set(start, "settingsButton", Button("settingsButton", start.gameObject, manager.onPressSettings));
         Set(start, "exitButton", Button("exitButton", start.gameObject, manager.onPressExit));
 
+        GameObject settings = Add<settingsScript>("settingsCanvas", null).gameObject;
+        timerSliderScript timerScript = settings.AddComponent<timerSliderScript>();
+        Set(manager, "numSlider", Slider("numSlider", settings, 1, questions.Count, 5, manager.onChangeValue));
+        Set(manager, "difficultySlider", Slider("difficultySlider", settings, 1, 3, 1, manager.onChangeDiffValue));
+        Set(timerScript, "timerSlider", Slider("timerSlider", settings, 5, 60, 20, timerScript.onChangeValue));
+
         quiz = Add<Quiz>("quizCanvas", null);
         Set(quiz, "questions", questions);
         Set(quiz, "questionText", Add<TextMeshProUGUI>("questionText", quiz.gameObject));
@@ -143,11 +149,6 @@ public static class Scene
         }));
         Set(end, "returnToMenuButton", Button("menuButton", end.gameObject, manager.OnReturnToMain));
 
-        GameObject settings = Add<settingsScript>("settingsCanvas", null).gameObject;
-        timerSliderScript timerScript = settings.AddComponent<timerSliderScript>();
-        Set(manager, "numSlider", Slider("numSlider", settings, 1, questions.Count, 5, manager.onChangeValue));
-        Set(manager, "difficultySlider", Slider("difficultySlider", settings, 1, 3, 1, manager.onChangeDiffValue));
-        Set(timerScript, "timerSlider", Slider("timerSlider", settings, 5, 60, 20, timerScript.onChangeValue));
         Add<TextMeshProUGUI>("timerButton", Button("noTimerToggle", settings, timerScript.onPressTimerButton).gameObject).text = "ללא טיימר";
         Set(timerScript, "noTimerButton", next);
         Button("backButton", settings, manager.OnSettingsReturnToMain);

@@ -147,7 +147,9 @@ public class GameTests
     public void SettingsShowTheirValuesAndReturnToTheMenu()
     {
         Load();
-        Do("click settingsButton", "set numSlider 7", "set difficultySlider 2", "set timerSlider 30");
+        Do("click settingsButton");
+        Assert.Equal("5", Shown("numSliderText"));
+        Do("set numSlider 7", "set difficultySlider 2", "set timerSlider 30");
         Assert.Equal("7", Shown("numSliderText"));
         Assert.Equal("2", Shown("difficultySliderText"));
         Assert.Equal("30", Shown("timerSliderText"));

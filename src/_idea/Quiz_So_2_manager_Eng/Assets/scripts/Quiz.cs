@@ -35,7 +35,10 @@ public class Quiz : MonoBehaviour
         remainingQuestions = new List<QuestionSO>(questions);
         
         scoreKeeper = FindObjectOfType<ScoreKeeper>();
-        prograssBar = FindObjectOfType<Slider>();
+        if (prograssBar == null)
+        {
+            prograssBar = FindObjectOfType<Slider>();
+        }
         timer = FindAnyObjectByType<Timer>();
         
         prograssBar.value = 0;
