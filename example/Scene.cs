@@ -114,6 +114,8 @@ public static class Scene
         Set(manager, "numSlider", Slider("numSlider", settings, 1, questions.Count, 5, manager.onChangeValue));
         Set(manager, "difficultySlider", Slider("difficultySlider", settings, 1, 3, 1, manager.onChangeDiffValue));
         Set(timerScript, "timerSlider", Slider("timerSlider", settings, 5, 60, 20, timerScript.onChangeValue));
+        Add<TextMeshProUGUI>("timerButton", Button("noTimerToggle", settings, timerScript.onPressTimerButton).gameObject).text = "ללא טיימר";
+        Button("backButton", settings, manager.OnSettingsReturnToMain);
 
         quiz = Add<Quiz>("quizCanvas", null);
         Set(quiz, "questions", questions);
@@ -149,9 +151,7 @@ public static class Scene
         }));
         Set(end, "returnToMenuButton", Button("menuButton", end.gameObject, manager.OnReturnToMain));
 
-        Add<TextMeshProUGUI>("timerButton", Button("noTimerToggle", settings, timerScript.onPressTimerButton).gameObject).text = "ללא טיימר";
         Set(timerScript, "noTimerButton", next);
-        Button("backButton", settings, manager.OnSettingsReturnToMain);
     }
 
     private static T Add<T>(string name, GameObject parent) where T : Component, new()
