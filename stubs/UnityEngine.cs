@@ -5,10 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 
-namespace UnityEngine.Diagnostics
-{
-}
-
 namespace UnityEngine.Events
 {
     public class UnityEvent

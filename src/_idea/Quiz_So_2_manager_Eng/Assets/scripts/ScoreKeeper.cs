@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Diagnostics;
 
 public class ScoreKeeper : MonoBehaviour
 {
@@ -34,9 +33,7 @@ public class ScoreKeeper : MonoBehaviour
 
     public string  CalculateScore()
     {
-        int perstContner = Mathf.RoundToInt(
-            ((float)correctQuestions / (float)seenQuestions * 100)
-        );
+        int perstContner = Mathf.RoundToInt((float)correctQuestions / seenQuestions * 100);
         int degree = System.Math.Max(1, calculateDeg(perstContner));
         string ansFix = "";
         for (int i = 0; i < degree; i++)

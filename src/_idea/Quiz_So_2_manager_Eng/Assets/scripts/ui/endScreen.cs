@@ -16,7 +16,7 @@ public class endScreen : MonoBehaviour
     
     public void ShowFinalScore()
     {
-        finalScoreText.text =  "יפה מאוד!! לפי החישובים שלי אתה יודע לבנות %" + scoreKeeper.CalculateScore().ToString() + " מחשב!!";
+        finalScoreText.text =  "יפה מאוד!! לפי החישובים שלי אתה יודע לבנות %" + scoreKeeper.CalculateScore() + " מחשב!!";
 
     }
 }
