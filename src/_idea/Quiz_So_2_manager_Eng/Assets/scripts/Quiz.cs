@@ -58,7 +58,7 @@ public class Quiz : MonoBehaviour
 
     void Update()
     {
-        if ((Timer.loadNextQuestion))
+        if (Timer.loadNextQuestion)
         {
             if (prograssBar.value == prograssBar.maxValue) {
                 isComplete = true;
@@ -67,7 +67,7 @@ public class Quiz : MonoBehaviour
             getNextQuestion();
             Timer.loadNextQuestion = false;
         }
-        else if (!(Timer.isAnsweringQuestion) && (Timer.outOfTime) && !(noAutoAnswer))
+        else if (!Timer.isAnsweringQuestion && Timer.outOfTime && !noAutoAnswer)
         {
             setButtonState(false);
             scoreKeeper.incSeenQuestions();
